@@ -75,6 +75,7 @@ namespace ScriptTests
             Frame("click 0 0");
             Frame("click 20 20");
             Assert.Equal(1, Scene.Detail.childCount);
+            Assert.DoesNotContain("Exception", Log.ToString());
         }
 
         [Fact]
