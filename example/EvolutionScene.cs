@@ -126,6 +126,14 @@ namespace Example
             return text.ToString();
         }
 
+        /// <summary>The colour that RectangleColorController wrote into the rectangle's property block.</summary>
+        public static Color Colour(GameObject rectangle)
+        {
+            MaterialPropertyBlock block = new MaterialPropertyBlock();
+            rectangle.GetComponent<Renderer>().GetPropertyBlock(block);
+            return block.GetColor(Shader.PropertyToID("_BaseColor"));
+        }
+
         private static void Describe(GameObject go, string indent, StringBuilder text)
         {
             Transform t = go.transform;
@@ -133,12 +141,7 @@ namespace Example
             if (t.localScale.x != 1 || t.localScale.y != 1 || t.localScale.z != 1) text.Append(" scale=" + t.localScale);
             if (go.GetComponent<ParticleSystem>() is ParticleSystem ps)
                 text.Append($" {(ps.isPlaying ? "playing" : "stopped")} duration={ps.main.duration} loop={ps.main.loop} shape={ps.shape.shapeType} material={go.GetComponent<ParticleSystemRenderer>().material?.name}");
-            if (go.GetComponent<RectangleColorController>() != null)
-            {
-                MaterialPropertyBlock block = new MaterialPropertyBlock();
-                go.GetComponent<Renderer>().GetPropertyBlock(block);
-                text.Append(" colour=" + block.GetColor(Shader.PropertyToID("_BaseColor")));
-            }
+            if (go.GetComponent<RectangleColorController>() != null) text.Append(" colour=" + Colour(go));
             if (go.GetComponent<Button>() is Button b) text.Append(" interactable=" + b.interactable);
             if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown d)
                 text.Append($" options=[{string.Join(", ", d.options.Select(o => o.text))}] value={d.value}");

@@ -62,11 +62,6 @@ namespace ScriptTests
 
         protected Transform Cell(int k) => Scene.Matrix.GetChild(k);
 
-        protected static Color Colour(Transform cell)
-        {
-            MaterialPropertyBlock block = new MaterialPropertyBlock();
-            cell.GetChild(0).GetComponent<Renderer>().GetPropertyBlock(block);
-            return block.GetColor(Shader.PropertyToID("_BaseColor"));
-        }
+        protected static Color Colour(Transform cell) => EvolutionScene.Colour(cell.GetChild(0).gameObject);
     }
 }
