@@ -59,7 +59,8 @@ public class DimensionController : MonoBehaviour
         if (!File.Exists(_PathList))
         {
             Debug.LogError("File does not exist. path = " + _PathList);
-            // Leaves _DimensionsList null, so filling the dropdowns afterwards throws.
+            // An empty list leaves the dropdowns without options.
+            _DimensionsList = new Dimension[0];
             return;
         }
         string content = File.ReadAllText(_PathList);

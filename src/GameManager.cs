@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
                 if (t.gameObject.name.Contains("Mask"))
                 {
                     // The old detail copy is removed even when the same cell is clicked again,
-                    // which then leaves nothing shown.
+                    // which then leaves nothing shown and the cell unmarked.
                     DestroyCurrentSelectedCopy();
 
                     if (t.childCount > 1)
@@ -129,6 +129,11 @@ public class GameManager : MonoBehaviour
                             GameObject copy = CopyIntoParent(particleSystemObj, _ParentDetailSelected, _ScaleMultiplier);
                             _CurrentDisplayed = copy;
                             _PreviousSelected = hit;
+                        }
+                        else if (hit == _PreviousSelected)
+                        {
+                            colorObj.GetComponent<RectangleColorController>()?.SetSelected(false);
+                            _PreviousSelected = null;
                         }
                     }
                 }

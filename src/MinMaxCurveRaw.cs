@@ -64,6 +64,7 @@ public class MinMaxCurveRaw
         else if (minMaxCurve.mode == ParticleSystemCurveMode.Curve)
         {
             minMaxCurve.curve = GetCurvePreset(_CurvePreset);
+            minMaxCurve.curveMultiplier = 1;
         }
         else if (minMaxCurve.mode == ParticleSystemCurveMode.TwoConstants)
         {

@@ -10,8 +10,9 @@ public class PSR2ParticleSystem
         ParticleSystem partSys = go.GetComponent<ParticleSystem>();
         if (partSys == null) partSys = go.AddComponent<ParticleSystem>();
 
-        // Stopped first because settings such as duration cannot be changed while playing.
-        partSys.Stop();
+        // Stopped and cleared first because duration cannot be changed while playing or while
+        // particles are still alive.
+        partSys.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
 
         ParticleSystemRenderer renderer = go.GetComponent<ParticleSystemRenderer>();
         SetRenderer(ref renderer, raw._Renderer, materials);
@@ -92,6 +93,7 @@ public class PSR2ParticleSystem
 
         sizeOverLifetime.enabled = raw._Enabled;
         sizeOverLifetime.size = raw._Size.ToMinMaxCurve();
-        sizeOverLifetime.sizeMultiplier = 1;
+        // The multiplier shares one value with the constants, so only a curve gets it.
+        if (sizeOverLifetime.size.mode == ParticleSystemCurveMode.Curve) sizeOverLifetime.sizeMultiplier = 1;
     }
 }

@@ -17,7 +17,8 @@ public class Tests : MonoBehaviour {
     private void LogKeys() {
         // Requires a ParticleSystem on the same object.
         ParticleSystem.MainModule modual = GetComponent<ParticleSystem>().main;
-        // Only the curve field is read, so constant start lifetimes may give no useful keys.
+        // Only the curve field is read; constant start lifetimes have no curve and log nothing.
+        if (modual.startLifetime.curve == null) return;
         foreach(Keyframe key in modual.startLifetime.curve.keys) {
             LogKey(key);
         }

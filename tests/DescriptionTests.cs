@@ -34,6 +34,10 @@ namespace ScriptTests
             Assert.True(ps.sizeOverLifetime.enabled);
             Assert.Equal(new[] { (0f, 1f, -2f), (1f, 0f, 0f) }, ps.sizeOverLifetime.size.curve.keys.Select(k => (k.time, k.value, k.outTangent)));
             Assert.Equal((ParticleSystemRenderMode.Stretch, "m1", 2f), (renderer.renderMode, renderer.material.name, renderer.lengthScale));
+
+            PSR2ParticleSystem.SetParticleSystemFromRaw(ps.gameObject, ParticleSystemRaw.Fire(), Materials);
+            Assert.Equal(4.2f, ps.main.duration);
+            Assert.Equal(2f, Build(new ParticleSystemRaw { _SizeOverLifetimePSR = { _Size = { _ConstantMax = 2 } } }).sizeOverLifetime.size.constant);
         }
 
         [Fact]
@@ -52,7 +56,7 @@ namespace ScriptTests
 
             var constant = new MinMaxCurveRaw { _ConstantMax = 4 }.ToMinMaxCurve();
             Assert.Equal((ParticleSystemCurveMode.Constant, 4f), (constant.mode, constant.constant));
-            Assert.Empty(constant.curve.keys);
+            Assert.Null(constant.curve);
 
             (MinMaxCurveRaw.CurvePresets preset, float start, float end, float startSlope, float endSlope)[] presets =
             {
@@ -64,8 +68,9 @@ namespace ScriptTests
             };
             foreach (var p in presets)
             {
-                Keyframe[] keys = new MinMaxCurveRaw { _Mode = MinMaxCurveRaw.MinMaxCurveRawMode.Curve, _CurvePreset = p.preset }.ToMinMaxCurve().curve.keys;
-                Assert.Equal((0f, p.start, p.startSlope, 1f, p.end, p.endSlope), (keys[0].time, keys[0].value, keys[0].inTangent, keys[1].time, keys[1].value, keys[1].outTangent));
+                var curve = new MinMaxCurveRaw { _Mode = MinMaxCurveRaw.MinMaxCurveRawMode.Curve, _CurvePreset = p.preset }.ToMinMaxCurve();
+                Keyframe[] keys = curve.curve.keys;
+                Assert.Equal((1f, 0f, p.start, p.startSlope, 1f, p.end, p.endSlope), (curve.curveMultiplier, keys[0].time, keys[0].value, keys[0].inTangent, keys[1].time, keys[1].value, keys[1].outTangent));
             }
         }
 

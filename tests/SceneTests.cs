@@ -175,10 +175,16 @@ namespace ScriptTests
         }
 
         [Fact]
-        public void MalformedDimensionEntryLogsAnError()
+        public void MalformedOrMissingDimensionListLogsAnError()
         {
-            Write("IPC/dimensions", "0-Speed,Size");
             Write("IPC/initial0.json", "{}");
+            Scene = new Example.EvolutionScene();
+            Frame();
+            Assert.Contains("Error: File does not exist. path = " + System.IO.Path.Combine(Data, "IPC/dimensions"), Log.ToString());
+            Assert.DoesNotContain("Exception", Log.ToString());
+
+            Engine.UnloadScene();
+            Write("IPC/dimensions", "0-Speed,Size");
             Scene = new Example.EvolutionScene();
             Frame();
             Assert.Contains("Error: Incorrect number of attributes dimension = Size", Log.ToString());

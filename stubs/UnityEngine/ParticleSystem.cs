@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine: a particle system holds its settings and its playing state;
-// no particles are simulated or drawn.
+// A plain stand-in for the Unity engine: a particle system holds its settings, its playing state and
+// whether particles are still alive; no particles are simulated or drawn.
 namespace UnityEngine
 {
     public enum ParticleSystemCurveMode { Constant, Curve, TwoConstants }
@@ -7,6 +7,7 @@ namespace UnityEngine
     public enum ParticleSystemShapeType { Sphere, Hemisphere, Cone, Box, Rectangle }
     public enum ParticleSystemRenderMode { Billboard, Stretch, HorizontalBillboard, VerticalBillboard }
     public enum WeightedMode { None }
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
 
     public struct Keyframe
     {
@@ -51,26 +52,34 @@ namespace UnityEngine
     /// </summary>
     public class ParticleSystem : Component
     {
-        public MainModule main { get; private set; } = new MainModule();
+        public MainModule main { get; private set; }
         public EmissionModule emission { get; private set; } = new EmissionModule();
         public ShapeModule shape { get; private set; } = new ShapeModule();
         public ColorOverLifetimeModule colorOverLifetime { get; private set; } = new ColorOverLifetimeModule();
         public SizeOverLifetimeModule sizeOverLifetime { get; private set; } = new SizeOverLifetimeModule();
         public bool isPlaying { get; private set; }
+        /// <summary>Particles stay alive after a stop that does not clear them, until the next frame.</summary>
+        private bool alive;
         private float time;
+
+        public ParticleSystem() => main = new MainModule { system = this };
 
         public void Play()
         {
             if (!isPlaying) time = 0;
-            isPlaying = true;
+            isPlaying = alive = true;
         }
 
-        public void Stop() => isPlaying = false;
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
+        {
+            isPlaying = false;
+            if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) alive = false;
+        }
 
         /// <summary>A system that does not loop stops once its duration has passed.</summary>
         internal void Advance(float deltaTime)
         {
-            if (!isPlaying) return;
+            if (!isPlaying) { alive = false; return; }
             time += deltaTime;
             if (!main.loop && time >= main.duration) isPlaying = false;
         }
@@ -79,6 +88,7 @@ namespace UnityEngine
         {
             ParticleSystem copy = (ParticleSystem)base.Clone(owner);
             copy.main = (MainModule)main.Copy();
+            copy.main.system = copy;
             copy.emission = (EmissionModule)emission.Copy();
             copy.shape = (ShapeModule)shape.Copy();
             copy.colorOverLifetime = (ColorOverLifetimeModule)colorOverLifetime.Copy();
@@ -93,7 +103,19 @@ namespace UnityEngine
 
         public class MainModule : Module
         {
-            public float duration = 5;
+            internal ParticleSystem system;
+            private float length = 5;
+
+            /// <summary>As in Unity, refused while the system plays or still has live particles.</summary>
+            public float duration
+            {
+                get => length;
+                set
+                {
+                    if (system.isPlaying || system.alive) Debug.LogError("Setting the duration while system is still playing is not supported.");
+                    else length = value;
+                }
+            }
             public bool loop = true;
             public bool prewarm;
             public MinMaxCurve startLifetime = new MinMaxCurve(), startSpeed = new MinMaxCurve(), startSize = new MinMaxCurve();
@@ -126,15 +148,23 @@ namespace UnityEngine
         {
             public bool enabled;
             public MinMaxCurve size = new MinMaxCurve();
-            public float sizeMultiplier = 1;
+
+            /// <summary>As in Unity, the one scalar of the size curve: its multiplier, or its (upper) constant.</summary>
+            public float sizeMultiplier
+            {
+                get => size.mode == ParticleSystemCurveMode.Curve ? size.curveMultiplier : size.constantMax;
+                set { if (size.mode == ParticleSystemCurveMode.Curve) size.curveMultiplier = value; else size.constantMax = value; }
+            }
         }
 
         public class MinMaxCurve
         {
             public ParticleSystemCurveMode mode;
-            public float constant, constantMin, constantMax;
-            /// <summary>No keys unless set, never null.</summary>
-            public AnimationCurve curve = new AnimationCurve();
+            public float constantMin, constantMax, curveMultiplier;
+            /// <summary>As in Unity, the constant is the upper constant.</summary>
+            public float constant { get => constantMax; set => constantMax = value; }
+            /// <summary>Null unless set, as in Unity's constant modes.</summary>
+            public AnimationCurve curve;
         }
 
         public class MinMaxGradient
