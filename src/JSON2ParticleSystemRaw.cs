@@ -115,10 +115,10 @@ public class JSON2ParticleSystemRaw : MonoBehaviour
         // Names start "i-j-..."; the cell index assumes five columns, e.g. "2-3-..." goes to cell
         // 2 + 3*5 = 17.
         string[] partsName = name.Split(char.Parse("-"));
-        int goiid = int.Parse(partsName[0]);
-        int goiidj = int.Parse(partsName[1]);
+        int i = int.Parse(partsName[0]);
+        int j = int.Parse(partsName[1]);
 
-        int idx = goiid + goiidj * 5;
+        int idx = i + j * 5;
         // Negative indices leave the object unparented at the scene root; indices past the child
         // count throw.
         if (idx >= 0)
