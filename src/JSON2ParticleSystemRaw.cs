@@ -99,7 +99,7 @@ public class JSON2ParticleSystemRaw : MonoBehaviour
         raw = JSONBuilder.GetPSRFromJSON(path);
 
         // The file stem becomes the object name, which later yields the id in GameManager.
-        string name = filename.Split(char.Parse("."))[0];
+        string name = filename.Split('.')[0];
         go = new GameObject(name);
         PSR2ParticleSystem.SetParticleSystemFromRaw(go, raw, _ParticleMaterials);
 
@@ -114,7 +114,7 @@ public class JSON2ParticleSystemRaw : MonoBehaviour
 
         // Names start "i-j-..."; the cell index assumes five columns, e.g. "2-3-..." goes to cell
         // 2 + 3*5 = 17.
-        string[] partsName = name.Split(char.Parse("-"));
+        string[] partsName = name.Split('-');
         int i = int.Parse(partsName[0]);
         int j = int.Parse(partsName[1]);
 
