@@ -1,13 +1,14 @@
 #!/usr/bin/env bash
 # A plain stand-in for the outside evolution process: it does no evolution. It writes the files that
 # the scripts read (src/Constants.cs) and, each time IPC/evolve asks for steps, a next grid whose
-# values vary with the cell and the generation. Flag files are written without a newline.
+# values vary with the cell and the generation. Flag files are written without a newline, and whole
+# (by a rename), so that no read finds one empty.
 # Usage: bash stubs/evolution.sh DIR
 set -eu
 DIR=$1
 mkdir -p "$DIR/IPC" "$DIR/toUnity"
 
-flag() { printf %s "$2" > "$DIR/IPC/$1"; }
+flag() { printf %s "$2" > "$DIR/IPC/.$1"; mv "$DIR/IPC/.$1" "$DIR/IPC/$1"; }
 
 grid() {
   rm -f "$DIR"/toUnity/*.json
